@@ -170,8 +170,8 @@ namespace Torvoza.Eip
 				datasource = Torvoza.Fgs.Agent.Generic.GetTableData("DictCurrency");
 
 			selectControl.DataSource = datasource;
-			// The picker displays the rate column and stores the currency code.
-			selectControl.DisplayMember = "Huilv";
+			// The picker displays and stores the currency code.
+			selectControl.DisplayMember = "Currency";
 			selectControl.ValueMember = "Currency";
 			selectControl.FilterCaption = LanguageManager.GetLanguage("", "", "币种");
 			selectControl.FieldCaptionList = new string[] { LanguageManager.GetLanguage("", "", "币种"),
@@ -830,14 +830,14 @@ namespace Torvoza.Eip
 			SelectData = buttonEditMultiSelect.SelectProperties.GetSelectedDataTable(false);
 
 			// In multi-select mode the criteria come from the selected rows under id. In
-			// single-select mode the control's text is added under fielsName instead.
+			// single-select mode the control's text is added under id too.
 			if (!buttonEditMultiSelect.IsSingleSelect)
 			{
 				AddFilterFromDataTable(dtFilter, id, fielsName, SelectData);
 			}
 			else
 			{
-				AddFilter(fielsName, buttonEditMultiSelect.Text, dtFilter);
+				AddFilter(id, buttonEditMultiSelect.Text, dtFilter);
 			}
 		}
 		#endregion
