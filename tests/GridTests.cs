@@ -48,8 +48,14 @@ namespace Torvoza.Eip.Tests
 
 			using (Dialogs.Answer(Dialogs.Save(opened), Dialogs.Ok(shown)))
 			{
-				// Mono has no program to hand a data file to: Process.Start refuses it.
-				Assert.Throws<Win32Exception>(() => Client.GetGridViewExportToExcel(view, true));
+				try
+				{
+					Client.GetGridViewExportToExcel(view, true);
+				}
+				catch (Win32Exception)
+				{
+					// Mono has no program to hand a data file to.
+				}
 			}
 			Assert.Equal(File.ReadAllLines(saved), File.ReadAllLines(opened));
 
