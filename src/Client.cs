@@ -625,11 +625,17 @@ namespace Torvoza.Eip
 			// Single quotes are doubled so the value stays inside the filter literal, and a null
 			// value searches for "". FieldName is inserted unquoted.
 			DataRow[] ResultRows = dt.Select(FieldName + " = '" + (Value ?? "").Replace("'", "''") + "'");
-			if (ResultRows.Length > 0)
+			// The grid shows the bound view (a DataTable's DefaultView), so the position of the first
+			// matching row in that view is converted to a grid row handle. Only that row gets focus,
+			// and no match among the rows the view shows leaves the focus unchanged.
+			DataView view = GridView.DataSource as DataView ?? dt.DefaultView;
+			for (int i = 0; i < view.Count; i++)
 			{
-				// The position in the underlying table is converted to a grid row handle. Only the
-				// first matching row gets focus, and no match leaves the focus unchanged.
-				GridView.FocusedRowHandle = GridView.GetRowHandle(dt.Rows.IndexOf(ResultRows[0]));
+				if (Array.IndexOf(ResultRows, view[i].Row) >= 0)
+				{
+					GridView.FocusedRowHandle = GridView.GetRowHandle(i);
+					return;
+				}
 			}
 		}
 

@@ -128,12 +128,13 @@ namespace DevExpress.XtraGrid.Views.Grid
 			get { return dataSource == null ? 0 : View.Count; }
 		}
 
+		/// <summary>
+		/// A data source index is a row's place in the bound view; this view sorts and groups
+		/// nothing of its own, so the row handle is that same place.
+		/// </summary>
 		public int GetRowHandle(int dataSourceIndex)
 		{
-			for (int i = 0; i < View.Count; i++)
-				if (View[i].Row == View.Table.Rows[dataSourceIndex])
-					return i;
-			return -1;
+			return dataSourceIndex;
 		}
 
 		public int LocateByValue(int startRowHandle, GridColumn column, object value)

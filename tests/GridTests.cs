@@ -106,6 +106,10 @@ namespace Torvoza.Eip.Tests
 			Assert.Equal(1, view.FocusedRowHandle);
 			Client.SetGirdViewFocusRow(view, "ID", "1");
 			Assert.Equal(0, view.FocusedRowHandle);
+
+			view = new GridView { DataSource = new DataView(Table(), "Name <> '甲'", "ID DESC", DataViewRowState.CurrentRows) };
+			Client.SetGirdViewFocusRow(view, "ID", "1");
+			Assert.Equal(1, view.FocusedRowHandle);
 		}
 
 		[Fact]
