@@ -899,143 +899,149 @@ namespace Torvoza.Eip
 			//
 			excel.Caption = "TORVOZA";
 			Microsoft.Office.Interop.Excel.Workbook objWorkBook = excel.Workbooks.Add(@XlWBATemplate.xlWBATWorksheet);
-			Microsoft.Office.Interop.Excel.Worksheet objSheet = (Worksheet)objWorkBook.Sheets[1];
-			objSheet.Rows.RowHeight = 18;
-			Microsoft.Office.Interop.Excel.Range objRange;
-			int irow = 0;
-
-			//
-			//写行数据
-			//
-			int iCount;
-			iCount = 1;
-
-			//
-			//设置EXCEL的标题及格式
-			//
-			irow = irow + 1;
-			// Row 1 holds the title. It is merged across every data column, so the title centres
-			// over the table width.
-			objRange = objSheet.get_Range(objSheet.Cells[irow, 1], objSheet.Cells[irow, iColumnCount]);
-			objRange.Merge(false);
-			objRange.HorizontalAlignment = XlHAlign.xlHAlignCenter;
-			objRange.Font.Size = "21";
-			objRange.Font.Bold = true;
-			objRange.RowHeight = 36;
-			excel.Cells[irow, iCount] = ModuleName;
-
-			bool showPerLine = true;
-			foreach (System.Collections.Generic.KeyValuePair<string, string> keyValue in Dict)
-			{
-				// showPerLine alternates between the two halves of a row. A new row, with a
-				// 9-point spacer row above it, starts only on odd entries. An empty dictionary
-				// writes no criteria rows.
-				if (showPerLine)
-				{
-					irow = irow + 1;
-					objRange = objSheet.get_Range(objSheet.Cells[irow, 1], objSheet.Cells[irow, iColumnCount]);
-					objRange.Merge(true);
-					objRange.RowHeight = 9;
-
-					irow = irow + 1;
-					objRange = objSheet.get_Range(objSheet.Cells[irow, 1], objSheet.Cells[irow, 1]);
-					objRange.Merge(false);
-					objRange.HorizontalAlignment = XlHAlign.xlHAlignRight;
-					excel.Cells[irow, 1] = keyValue.Key;
-
-					// Dictionary entries go two per sheet row. The first entry's value is merged
-					// from column 2 to n/2 - n/4 + 1. With 8 columns that is 2..3; with 3 columns
-					// it is 2..2.
-					objRange = objSheet.get_Range(objSheet.Cells[irow, 2], objSheet.Cells[irow, iColumnCount / 2 - iColumnCount / 4 + 1]);
-					objRange.Merge(false);
-					objRange.Borders.Color = System.Drawing.Color.Black.ToArgb();
-					excel.Cells[irow, 2] = keyValue.Value;
-
-					showPerLine = false;
-				}
-				else
-				{
-					// The second entry of a pair starts at the middle column. With 8 columns the
-					// key sits in column 5 and the value spans 6..7, because 8 - 8/4 + 1 = 7.
-					// Integer division decides these bounds, so small column counts can give
-					// one-cell ranges.
-					objRange = objSheet.get_Range(objSheet.Cells[irow, (iColumnCount / 2 + 1)], objSheet.Cells[irow, (iColumnCount / 2 + 1)]);
-					objRange.Merge(false);
-					objRange.HorizontalAlignment = XlHAlign.xlHAlignRight;
-					excel.Cells[irow, (iColumnCount / 2 + 1)] = keyValue.Key;
-
-					objRange = objSheet.get_Range(objSheet.Cells[irow, iColumnCount / 2 + 2], objSheet.Cells[irow, iColumnCount - iColumnCount / 4 + 1]);
-					objRange.Merge(false);
-					objRange.Borders.Color = System.Drawing.Color.Black.ToArgb();
-					excel.Cells[irow, iColumnCount / 2 + 2] = keyValue.Value;
-
-					showPerLine = true;
-				}
-			}
-
-			irow = irow + 1;
-			objRange = objSheet.get_Range(objSheet.Cells[irow, 1], objSheet.Cells[irow, iColumnCount]);
-			objRange.Merge(true);
-			objRange.RowHeight = 9;
-
-			irow = irow + 1;
-			// This range covers the spacer row above and the header row, so both get bold, centred
-			// text.
-			objRange = objSheet.get_Range(objSheet.Cells[irow, 1], objSheet.Cells[irow - 1, iColumnCount]);
-			objRange.Font.Bold = true;
-			objRange.HorizontalAlignment = XlHAlign.xlHAlignCenter;
-			for (iCount = 0; iCount < iColumnCount; iCount++)
-			{
-				excel.Cells[irow, iCount + 1] = dtExport.Columns[iCount].Caption;
-			}
-
-			// The border spans the header row plus iRowCount data rows. It is set before the rows
-			// are written, so it matches the final table exactly.
-			objRange = objSheet.get_Range(objSheet.Cells[irow, 1], objSheet.Cells[irow + iRowCount, iColumnCount]);
-			objRange.Borders.Color = System.Drawing.Color.Black.ToArgb();
-
-			foreach (DataRow row in dtExport.Rows)
-			{
-				irow = irow + 1;
-				for (iCount = 0; iCount < iColumnCount; iCount++)
-				{
-					// Cell values are written one at a time through COM. Large tables export
-					// slowly.
-					excel.Cells[irow, iCount + 1] = row[iCount];
-				}
-			}
-
-			// One blank row is left between the data and the export-time line. The time comes from
-			// the server clock, not the local one.
-			irow = irow + 1;
-			irow = irow + 1;
-			objRange = objSheet.get_Range(objSheet.Cells[irow, 2], objSheet.Cells[irow, iColumnCount]);
-			objRange.Merge(false);
-			excel.Cells[irow, 2] = "导出时间：" + Torvoza.Fgs.Agent.Generic.GetServerDate().ToString("yyyy/MM/dd HH:mm");
-
-			excel.Columns.AutoFit();
-
-
-			//
-			//保存EXCEL
-			//
 			try
 			{
-				// Alerts are turned off so SaveCopyAs can overwrite an existing file without Excel
-				// prompting.
-				excel.DisplayAlerts = false;
-				objWorkBook.SaveCopyAs(fileName);
-				ShowMessage(LanguageManager.GetLanguage("", "", "已导出文件：") + fileName, "");
+				Microsoft.Office.Interop.Excel.Worksheet objSheet = (Worksheet)objWorkBook.Sheets[1];
+				objSheet.Rows.RowHeight = 18;
+				Microsoft.Office.Interop.Excel.Range objRange;
+				int irow = 0;
 
+				//
+				//写行数据
+				//
+				int iCount;
+				iCount = 1;
+
+				//
+				//设置EXCEL的标题及格式
+				//
+				irow = irow + 1;
+				// Row 1 holds the title. It is merged across every data column, so the title centres
+				// over the table width.
+				objRange = objSheet.get_Range(objSheet.Cells[irow, 1], objSheet.Cells[irow, iColumnCount]);
+				objRange.Merge(false);
+				objRange.HorizontalAlignment = XlHAlign.xlHAlignCenter;
+				objRange.Font.Size = "21";
+				objRange.Font.Bold = true;
+				objRange.RowHeight = 36;
+				excel.Cells[irow, iCount] = ModuleName;
+
+				bool showPerLine = true;
+				foreach (System.Collections.Generic.KeyValuePair<string, string> keyValue in Dict)
+				{
+					// showPerLine alternates between the two halves of a row. A new row, with a
+					// 9-point spacer row above it, starts only on odd entries. An empty dictionary
+					// writes no criteria rows.
+					if (showPerLine)
+					{
+						irow = irow + 1;
+						objRange = objSheet.get_Range(objSheet.Cells[irow, 1], objSheet.Cells[irow, iColumnCount]);
+						objRange.Merge(true);
+						objRange.RowHeight = 9;
+
+						irow = irow + 1;
+						objRange = objSheet.get_Range(objSheet.Cells[irow, 1], objSheet.Cells[irow, 1]);
+						objRange.Merge(false);
+						objRange.HorizontalAlignment = XlHAlign.xlHAlignRight;
+						excel.Cells[irow, 1] = keyValue.Key;
+
+						// Dictionary entries go two per sheet row. The first entry's value is merged
+						// from column 2 to n/2 - n/4 + 1. With 8 columns that is 2..3; with 3 columns
+						// it is 2..2.
+						objRange = objSheet.get_Range(objSheet.Cells[irow, 2], objSheet.Cells[irow, iColumnCount / 2 - iColumnCount / 4 + 1]);
+						objRange.Merge(false);
+						objRange.Borders.Color = System.Drawing.Color.Black.ToArgb();
+						excel.Cells[irow, 2] = keyValue.Value;
+
+						showPerLine = false;
+					}
+					else
+					{
+						// The second entry of a pair starts at the middle column. With 8 columns the
+						// key sits in column 5 and the value spans 6..7, because 8 - 8/4 + 1 = 7.
+						// Integer division decides these bounds, so small column counts can give
+						// one-cell ranges.
+						objRange = objSheet.get_Range(objSheet.Cells[irow, (iColumnCount / 2 + 1)], objSheet.Cells[irow, (iColumnCount / 2 + 1)]);
+						objRange.Merge(false);
+						objRange.HorizontalAlignment = XlHAlign.xlHAlignRight;
+						excel.Cells[irow, (iColumnCount / 2 + 1)] = keyValue.Key;
+
+						objRange = objSheet.get_Range(objSheet.Cells[irow, iColumnCount / 2 + 2], objSheet.Cells[irow, iColumnCount - iColumnCount / 4 + 1]);
+						objRange.Merge(false);
+						objRange.Borders.Color = System.Drawing.Color.Black.ToArgb();
+						excel.Cells[irow, iColumnCount / 2 + 2] = keyValue.Value;
+
+						showPerLine = true;
+					}
+				}
+
+				irow = irow + 1;
+				objRange = objSheet.get_Range(objSheet.Cells[irow, 1], objSheet.Cells[irow, iColumnCount]);
+				objRange.Merge(true);
+				objRange.RowHeight = 9;
+
+				irow = irow + 1;
+				// This range covers the spacer row above and the header row, so both get bold, centred
+				// text.
+				objRange = objSheet.get_Range(objSheet.Cells[irow, 1], objSheet.Cells[irow - 1, iColumnCount]);
+				objRange.Font.Bold = true;
+				objRange.HorizontalAlignment = XlHAlign.xlHAlignCenter;
+				for (iCount = 0; iCount < iColumnCount; iCount++)
+				{
+					excel.Cells[irow, iCount + 1] = dtExport.Columns[iCount].Caption;
+				}
+
+				// The border spans the header row plus iRowCount data rows. It is set before the rows
+				// are written, so it matches the final table exactly.
+				objRange = objSheet.get_Range(objSheet.Cells[irow, 1], objSheet.Cells[irow + iRowCount, iColumnCount]);
+				objRange.Borders.Color = System.Drawing.Color.Black.ToArgb();
+
+				foreach (DataRow row in dtExport.Rows)
+				{
+					irow = irow + 1;
+					for (iCount = 0; iCount < iColumnCount; iCount++)
+					{
+						// Cell values are written one at a time through COM. Large tables export
+						// slowly.
+						excel.Cells[irow, iCount + 1] = row[iCount];
+					}
+				}
+
+				// One blank row is left between the data and the export-time line. The time comes from
+				// the server clock, not the local one.
+				irow = irow + 1;
+				irow = irow + 1;
+				objRange = objSheet.get_Range(objSheet.Cells[irow, 2], objSheet.Cells[irow, iColumnCount]);
+				objRange.Merge(false);
+				excel.Cells[irow, 2] = "导出时间：" + Torvoza.Fgs.Agent.Generic.GetServerDate().ToString("yyyy/MM/dd HH:mm");
+
+				excel.Columns.AutoFit();
+
+
+				//
+				//保存EXCEL
+				//
+				try
+				{
+					// Alerts are turned off so SaveCopyAs can overwrite an existing file without Excel
+					// prompting.
+					excel.DisplayAlerts = false;
+					objWorkBook.SaveCopyAs(fileName);
+					ShowMessage(LanguageManager.GetLanguage("", "", "已导出文件：") + fileName, "");
+
+				}
+				catch (Exception ex)
+				{
+					ShowError(ex.Message, "");
+				}
 			}
-			catch (Exception ex)
+			finally
 			{
-				ShowError(ex.Message, "");
+				// The workbook is closed without saving and Excel is quit whether or not the sheet
+				// was built and saved. The file on disk is only the copy written by SaveCopyAs.
+				objWorkBook.Close(false, "", false);
+				excel.Quit();
 			}
-			// The workbook is closed without saving and Excel is quit whether or not the save
-			// succeeded. The file on disk is only the copy written by SaveCopyAs.
-			objWorkBook.Close(false, "", false);
-			excel.Quit();
 		}
 
 		#endregion
