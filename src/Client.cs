@@ -209,16 +209,16 @@ namespace Torvoza.Eip
 
 		#region InitCombo
 		/// <summary>
-		/// Clears the items first, so a null table leaves the combo empty. When filename is blank
+		/// Clears the items first, so a null table leaves the combo empty. When fieldName is blank
 		/// after trimming, the first column is used; otherwise the named column must exist.
 		/// </summary>
-		public static void InitCombobox(ComboBoxEdit comboBox, DataTable dt, string filename)
+		public static void InitCombobox(ComboBoxEdit comboBox, DataTable dt, string fieldName)
 		{
 			comboBox.Properties.Items.Clear();
 			if (dt == null) return;
 
 			string strReturn = "";
-			string strName = filename.Trim();
+			string strName = fieldName.Trim();
 			bool isName = (strName.Length > 0);
 			foreach (DataRow dr in dt.Rows)
 			{
@@ -532,7 +532,7 @@ namespace Torvoza.Eip
 		}
 		#endregion
 
-		#region SetGirdView
+		#region SetGridView
 		/// <summary>
 		/// When dtBillList is null, this returns a new table with newRow's schema that holds a copy
 		/// of the row. Otherwise the row is imported into the given table and the result is null,
@@ -560,10 +560,10 @@ namespace Torvoza.Eip
 		{
 			// Searches from the first row and deletes only the first row whose id column equals
 			// id. If there is no match, nothing happens.
-			int lcalRow = gridView.LocateByValue(0, gridView.Columns[idFieldName], id);
-			if (lcalRow >= 0)
+			int rowHandle = gridView.LocateByValue(0, gridView.Columns[idFieldName], id);
+			if (rowHandle >= 0)
 			{
-				gridView.DeleteRow(lcalRow);
+				gridView.DeleteRow(rowHandle);
 			}
 		}
 
@@ -705,7 +705,7 @@ namespace Torvoza.Eip
 		{
 			// The edit status is applied before the captions, for both empty and filled tables.
 			barManager.SetBarItemStatus(editStatus);
-			DataRow drl = null;
+			DataRow drMain = null;
 			// With no rows, every audit caption is cleared and the post and charge states are
 			// switched off.
 			if (!GenericCommon.IsHasRow(dtMain))
@@ -720,39 +720,39 @@ namespace Torvoza.Eip
 			else
 			{
 				// Only the first row supplies the audit info.
-				drl = dtMain.Rows[0];
+				drMain = dtMain.Rows[0];
 
 				// OperatorUserName is preferred over OperatorName. Either way the Operator column
 				// must also exist.
 				if (dtMain.Columns.Contains("OperatorUserName"))
 				{
-					barManager.GetBarItem(StatusbarItems.OperatorUserName).Caption = ConvertService.ConvertToString(drl["Operator"]).Trim() + "/" + ConvertService.ConvertToString(drl["OperatorUserName"]);
+					barManager.GetBarItem(StatusbarItems.OperatorUserName).Caption = ConvertService.ConvertToString(drMain["Operator"]).Trim() + "/" + ConvertService.ConvertToString(drMain["OperatorUserName"]);
 				}
 				else if (dtMain.Columns.Contains("OperatorName"))
 				{
-					barManager.GetBarItem(StatusbarItems.OperatorUserName).Caption = ConvertService.ConvertToString(drl["Operator"]).Trim() + "/" + ConvertService.ConvertToString(drl["OperatorName"]);
+					barManager.GetBarItem(StatusbarItems.OperatorUserName).Caption = ConvertService.ConvertToString(drMain["Operator"]).Trim() + "/" + ConvertService.ConvertToString(drMain["OperatorName"]);
 				}
 				if (dtMain.Columns.Contains("Input_Date"))
 				{
-					barManager.GetBarItem(StatusbarItems.InputDateText).Caption = (drl["Input_Date"] == DBNull.Value) ? "" : Convert.ToDateTime(drl["Input_Date"]).ToShortDateString();
+					barManager.GetBarItem(StatusbarItems.InputDateText).Caption = (drMain["Input_Date"] == DBNull.Value) ? "" : Convert.ToDateTime(drMain["Input_Date"]).ToShortDateString();
 				}
 
 				// PostUser is read without a column check, so dtMain must have PostUser. When
 				// PostUser is non-empty it must also have PostUserName.
-				barManager.GetBarItem(StatusbarItems.PostUserText).Caption = (ConvertService.ConvertToString(drl["PostUser"]) != "") ? ConvertService.ConvertToString(drl["PostUser"]).Trim() + "/" + ConvertService.ConvertToString(drl["PostUserName"]) : "";
+				barManager.GetBarItem(StatusbarItems.PostUserText).Caption = (ConvertService.ConvertToString(drMain["PostUser"]) != "") ? ConvertService.ConvertToString(drMain["PostUser"]).Trim() + "/" + ConvertService.ConvertToString(drMain["PostUserName"]) : "";
 
 				// PostedDate takes precedence over PostDate. If neither exists, the caption keeps
 				// its previous text.
 				if (dtMain.Columns.Contains("PostedDate"))
 				{
-					barManager.GetBarItem(StatusbarItems.PostDateText).Caption = (drl["PostedDate"] == DBNull.Value) ? "" : Convert.ToDateTime(drl["PostedDate"]).ToShortDateString();
+					barManager.GetBarItem(StatusbarItems.PostDateText).Caption = (drMain["PostedDate"] == DBNull.Value) ? "" : Convert.ToDateTime(drMain["PostedDate"]).ToShortDateString();
 				}
 				else if (dtMain.Columns.Contains("PostDate"))
 				{
-					barManager.GetBarItem(StatusbarItems.PostDateText).Caption = (drl["PostDate"] == DBNull.Value) ? "" : Convert.ToDateTime(drl["PostDate"]).ToShortDateString();
+					barManager.GetBarItem(StatusbarItems.PostDateText).Caption = (drMain["PostDate"] == DBNull.Value) ? "" : Convert.ToDateTime(drMain["PostDate"]).ToShortDateString();
 				}
 				// The Posted column is also read unconditionally.
-				barManager.SetBarItemStatusByPost(ConvertService.ConvertToBool(drl["Posted"]));
+				barManager.SetBarItemStatusByPost(ConvertService.ConvertToBool(drMain["Posted"]));
 
 			}
 		}
@@ -817,29 +817,28 @@ namespace Torvoza.Eip
 		/// Adds one criterion per selected row, all under the same id. Duplicate values become
 		/// duplicate rows. A null table adds nothing.
 		/// </summary>
-		public static void AddFilterFromDataTable(DataTable dtFilter, string id, string fielsName, DataTable dtSelect)
+		public static void AddFilterFromDataTable(DataTable dtFilter, string id, string fieldName, DataTable dtSelect)
 		{
 			if (dtSelect == null) return;
 			foreach (DataRow dr in dtSelect.Rows)
 			{
-				AddFilter(id, dr[fielsName], dtFilter);
+				AddFilter(id, dr[fieldName], dtFilter);
 			}
 		}
 		/// <summary>
 		/// 增加过滤条件(查询带有ButtonEditMultiSelect控件的客户端才有效)
 		/// 功能描述：将ButtonEditMultiSelect控件的选中值添加到过滤条件
 		/// </summary>
-		public static void AddFilterFromButtonEditMultiSelect(DataTable dtFilter, string id, string fielsName,
+		public static void AddFilterFromButtonEditMultiSelect(DataTable dtFilter, string id, string fieldName,
 															  ButtonEditMultiSelect buttonEditMultiSelect)
 		{
-			DataTable SelectData = null;
-			SelectData = buttonEditMultiSelect.SelectProperties.GetSelectedDataTable(false);
+			DataTable selectData = buttonEditMultiSelect.SelectProperties.GetSelectedDataTable(false);
 
 			// In multi-select mode the criteria come from the selected rows under id. In
 			// single-select mode the control's text is added under id too.
 			if (!buttonEditMultiSelect.IsSingleSelect)
 			{
-				AddFilterFromDataTable(dtFilter, id, fielsName, SelectData);
+				AddFilterFromDataTable(dtFilter, id, fieldName, selectData);
 			}
 			else
 			{
@@ -866,7 +865,7 @@ namespace Torvoza.Eip
 		/// <summary>
 		/// 导出Excel
 		/// </summary>
-		public static void ExportToExcel(System.Collections.Generic.Dictionary<string, string> Dict, System.Data.DataTable DataView, string ModuleName)
+		public static void ExportToExcel(System.Collections.Generic.Dictionary<string, string> Dict, System.Data.DataTable dtExport, string ModuleName)
 		{
 			SaveFileDialog SaveFileDialog = new SaveFileDialog();
 			SaveFileDialog.FileName = ModuleName + "_" + System.DateTime.Now.ToString("yyyyMMdd") + ".xls";
@@ -886,7 +885,6 @@ namespace Torvoza.Eip
 				return;
 			}
 
-			DataTable dtExport = DataView;
 			int iColumnCount = dtExport.Columns.Count;
 			int iRowCount = dtExport.Rows.Count;
 
