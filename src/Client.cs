@@ -42,21 +42,19 @@ namespace Torvoza.Eip
 		/// </summary>
 		public static void InitStatusBar(ToolbarManager barManager,Bar barStatus)
 		{
-			BarButtonItem item = null;
+			barManager.InsertToolBarItem(barStatus,"操作员:",null, null, StatusbarItems.OperatorName);            
+			barManager.InsertToolBarItem(barStatus, "",null, null, StatusbarItems.OperatorUserName); 
 
-			item = barManager.InsertToolBarItem(barStatus,"操作员:",null, null, StatusbarItems.OperatorName);            
-			item = barManager.InsertToolBarItem(barStatus, "",null, null, StatusbarItems.OperatorUserName); 
-
-			item = barManager.InsertToolBarItem(barStatus, "录入日期:", null, null, StatusbarItems.InputDate);
-			item = barManager.InsertToolBarItem(barStatus, "",null, null, StatusbarItems.InputDateText);
+			barManager.InsertToolBarItem(barStatus, "录入日期:", null, null, StatusbarItems.InputDate);
+			barManager.InsertToolBarItem(barStatus, "",null, null, StatusbarItems.InputDateText);
 			
-			item = barManager.InsertToolBarItem(barStatus, "审核人:",null, null, StatusbarItems.PostUserName);			        
+			BarButtonItem item = barManager.InsertToolBarItem(barStatus, "审核人:",null, null, StatusbarItems.PostUserName);			        
 			// Starts a visual group before the review pair.
 			item.Links[0].BeginGroup = true;
-			item = barManager.InsertToolBarItem(barStatus, "", null, null, StatusbarItems.PostUserText);
+			barManager.InsertToolBarItem(barStatus, "", null, null, StatusbarItems.PostUserText);
 			
-			item = barManager.InsertToolBarItem(barStatus, "审核日期:", null, null, StatusbarItems.PostDate);
-			item = barManager.InsertToolBarItem(barStatus, "",null, null, StatusbarItems.PostDateText);
+			barManager.InsertToolBarItem(barStatus, "审核日期:", null, null, StatusbarItems.PostDate);
+			barManager.InsertToolBarItem(barStatus, "",null, null, StatusbarItems.PostDateText);
 
 		}
 
@@ -247,8 +245,7 @@ namespace Torvoza.Eip
 				// kept because nothing is trimmed. The colon index is taken from the untrimmed
 				// match, but it still points at the same place because only the last character was
 				// removed.
-				string rtnMessage = tmpStr.Remove(tmpStr.Length - 1, 1).Substring(tmpStr.IndexOf(':') + 1);
-				return rtnMessage;
+				return tmpStr.Remove(tmpStr.Length - 1, 1).Substring(tmpStr.IndexOf(':') + 1);
 			}
 			else
 			{
@@ -266,7 +263,6 @@ namespace Torvoza.Eip
 		/// <returns>DataTable</returns>
 		public static DataTable GetListWarehouse(string userNo, bool isEdit, string[] fields, bool IsFilterOrganizationID)
 		{
-			DataTable data = new DataTable();
 
 			DataSet dsFilter = GetFilterDataSet();
             //Filter IsOwnMessage - self
@@ -299,7 +295,7 @@ namespace Torvoza.Eip
 
 			// ToTable with distinct=true keeps only the given columns and removes duplicate rows.
 			// Any field name missing from the result makes it throw.
-			data = tmpData.DefaultView.ToTable(true, fields);
+			DataTable data = tmpData.DefaultView.ToTable(true, fields);
 
 			data.TableName = "Warehouse";
 			return data;
@@ -312,7 +308,6 @@ namespace Torvoza.Eip
 		/// </summary>
 		public static DataTable GetListSupplier(string userNo, bool isEdit, string[] fields, bool IsFilterOrganizationID)
 		{
-			DataTable data = new DataTable();
 
 			DataSet dsFilter = GetFilterDataSet();
 
@@ -333,7 +328,7 @@ namespace Torvoza.Eip
 			if (fields == null)
 				fields = new string[] { "Supply_No", "Supply_Abv", "Supply_Na" };
 
-			data = tmpData.DefaultView.ToTable(true, fields);
+			DataTable data = tmpData.DefaultView.ToTable(true, fields);
 
 			data.TableName = "Supply";
 			return data;
@@ -343,8 +338,6 @@ namespace Torvoza.Eip
 		#region GetListGoods
 		public static DataTable GetListGoods(string userNo, string[] fields, bool IsFilterGoods_TZ)
 		{
-			DataTable data = new DataTable();
-			DataSet tmpDataSet = new DataSet();
 			DataSet dsFilter = GetFilterDataSet();
 			DataTable filterData = dsFilter.Tables[0];
 
@@ -356,13 +349,13 @@ namespace Torvoza.Eip
 			if (IsFilterGoods_TZ)
                 AddFilter("FilterGoods_TZ", 1, filterData);
 
-			tmpDataSet = Goods.Find(dsFilter);
+			DataSet tmpDataSet = Goods.Find(dsFilter);
 
 			if (fields == null)
 				fields = new string[] { "Goods_No", "Goods_Name" };
 
 			// Goods.Find returns a DataSet, and only its first table is used.
-			data = tmpDataSet.Tables[0].DefaultView.ToTable(true, fields);
+			DataTable data = tmpDataSet.Tables[0].DefaultView.ToTable(true, fields);
 
 			data.TableName = "Goods";
 			return data;
@@ -372,7 +365,6 @@ namespace Torvoza.Eip
 		#region GetListCustomer
 		public static DataTable GetListCustomer(string userNo, bool isEdit, string[] fields, bool IsFilterOrganizationID)
 		{
-			DataTable data = new DataTable();
 
 			DataSet dsFilter = GetFilterDataSet();
 
@@ -393,7 +385,7 @@ namespace Torvoza.Eip
 			if (fields == null)
 				fields = new string[] { "Customer_ID", "Abbrev", "Customer_na" };
 
-			data = tmpData.DefaultView.ToTable(true, fields);
+			DataTable data = tmpData.DefaultView.ToTable(true, fields);
 
 			data.TableName = "Customer";
 			return data;
@@ -403,7 +395,6 @@ namespace Torvoza.Eip
 		#region GetListCompany
 		public static DataTable GetListCompany(string userNo, string[] fields, bool IsFilterOrganizationID)
 		{
-			DataTable data = new DataTable();
 
 			DataSet dsFilter = GetFilterDataSet();
 
@@ -420,7 +411,7 @@ namespace Torvoza.Eip
 			if (fields == null)
 				fields = new string[] { "Company_ID", "Company_Abv", "Company_Na" };
 
-			data = tmpData.DefaultView.ToTable(true, fields);
+			DataTable data = tmpData.DefaultView.ToTable(true, fields);
 			data.TableName = "Company";
 
 			return data;
@@ -705,7 +696,6 @@ namespace Torvoza.Eip
 		{
 			// The edit status is applied before the captions, for both empty and filled tables.
 			barManager.SetBarItemStatus(editStatus);
-			DataRow drMain = null;
 			// With no rows, every audit caption is cleared and the post and charge states are
 			// switched off.
 			if (!GenericCommon.IsHasRow(dtMain))
@@ -720,7 +710,7 @@ namespace Torvoza.Eip
 			else
 			{
 				// Only the first row supplies the audit info.
-				drMain = dtMain.Rows[0];
+				DataRow drMain = dtMain.Rows[0];
 
 				// OperatorUserName is preferred over OperatorName. Either way the Operator column
 				// must also exist.
@@ -854,10 +844,7 @@ namespace Torvoza.Eip
 		/// </summary>
 		public static bool IsSuperAdministrator(string UserNo)
 		{
-			if (UserNo.ToUpper().Equals("SYSTEM"))
-				return true;
-			else
-				return false;
+			return UserNo.ToUpper().Equals("SYSTEM");
 		}
 		#endregion
 
@@ -881,7 +868,6 @@ namespace Torvoza.Eip
 			}
 			else
 			{
-				fileName = "";
 				return;
 			}
 
@@ -907,8 +893,7 @@ namespace Torvoza.Eip
 				//
 				//写行数据
 				//
-				int iCount;
-				iCount = 1;
+				int iCount = 1;
 
 				//
 				//设置EXCEL的标题及格式
