@@ -882,7 +882,7 @@ namespace Torvoza.Eip
 			//设置EXCEL的属性
 			//
 			excel.Caption = "TORVOZA";
-			Microsoft.Office.Interop.Excel.Workbook objWorkBook = excel.Workbooks.Add(@XlWBATemplate.xlWBATWorksheet);
+			Microsoft.Office.Interop.Excel.Workbook objWorkBook = excel.Workbooks.Add(XlWBATemplate.xlWBATWorksheet);
 			try
 			{
 				Microsoft.Office.Interop.Excel.Worksheet objSheet = (Worksheet)objWorkBook.Sheets[1];
